@@ -478,6 +478,10 @@ namespace CalendarViewer
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
+			// The base class paints first, so the marks stay on top where it draws the calendar
+			// itself, as Mono does.
+			base.OnPaint (e);
+
 			//paint loop
 			SolidBrush b = new SolidBrush( this.TitleBackColor );
 			int months = 0;
@@ -535,9 +539,6 @@ namespace CalendarViewer
 			format.Dispose();
 			
 			IPainting = false;
-			
-			
-			base.OnPaint (e);
 		}
 
 

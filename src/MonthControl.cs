@@ -112,7 +112,10 @@ namespace CalendarViewer
 				LimitList.Add(new Limit(rec.X, rec.Y, rec.X + rec.Width, rec.Y + rec.Height));
 			}
 
-			// add control to controls collection
+			// add control to controls collection; the month buttons only on a month built without
+			// a list, as a year calendar that hands its list in steps its months with its own arrows
+			if (HandleSelectedDatesInternally)
+				Controls.AddRange(new Control[] { ButtonPrevious, ButtonNext });
 			Controls.Add(MonthPanel);
 		}
 
@@ -197,7 +200,8 @@ namespace CalendarViewer
 		private void MonthPanel_MouseClick(object obj, System.Windows.Forms.MouseEventArgs e)
 		{
 			// The hit box index counts from the grid's first cell, so subtracting the blanks gives
-			// the day. Example: a month starting on Wednesday has 2 blanks, so cell 5 is day 3.
+			// the day. Example: a month starting on Wednesday has 2 blanks in a Monday-first
+			// culture, so cell 5 is day 3.
 			// Cells before day 1 or after the last day are ignored.
 			int day = 0;
 			// number of blanks in month field
@@ -400,11 +404,11 @@ namespace CalendarViewer
 			// first day in month
 			DateTime FirstDay = new DateTime(day.Year, day.Month, 1);
 
-			// we start from Monday
-			while (FirstDay.DayOfWeek != DayOfWeek.Monday)
+			// we start from the culture's first day of the week, as the headings do
+			while (FirstDay.DayOfWeek != CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek)
 			{
-				// Counts days back to the preceding Monday, which equals the blanks before day 1,
-				// from 0 to 6.
+				// Counts days back to the preceding first day of the week, which equals the blanks
+				// before day 1, from 0 to 6.
 				FirstDay = FirstDay.AddDays(-1);
 				MonthDays++;
 			}
@@ -459,8 +463,8 @@ namespace CalendarViewer
 			// first day in month
 			DateTime FirstDay = new DateTime(day.Year, day.Month, 1);
 
-			// we start from Monday
-			while (FirstDay.DayOfWeek != DayOfWeek.Monday)
+			// we start from the culture's first day of the week, as the headings do
+			while (FirstDay.DayOfWeek != CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek)
 			{
 				FirstDay = FirstDay.AddDays(-1);
 				MonthDays++;
@@ -474,6 +478,11 @@ namespace CalendarViewer
 		{
             // get culture info
             CultureInfo ci = CultureInfo.CurrentCulture;
+
+			// A Monday to Wednesday takes the week of its Thursday, so the last days of December
+			// that share a week with 1 January get week 1, as ISO 8601 counts.
+			if (Day.DayOfWeek >= DayOfWeek.Monday && Day.DayOfWeek <= DayOfWeek.Wednesday)
+				Day = Day.AddDays(3);
 
 			// get week number
 			int WeekNumber = ci.Calendar.GetWeekOfYear(Day, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);

@@ -267,6 +267,17 @@ namespace CalendarViewer
             }
         }
 
+        public override void Refresh()
+        {
+            base.Refresh();
+            // Mono's Refresh reaches only the direct children, so each month is refreshed too,
+            // which repaints its days.
+            foreach (MonthControl Month in MonthControls)
+            {
+                Month.Refresh();
+            }
+        }
+
         protected override void OnGotFocus(EventArgs e)
         {
             Refresh();
