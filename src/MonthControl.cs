@@ -398,20 +398,8 @@ namespace CalendarViewer
 
 		public Rectangle GetRect(DateTime day)
 		{
-			// month day
-			int MonthDays = 0;
-
-			// first day in month
-			DateTime FirstDay = new DateTime(day.Year, day.Month, 1);
-
-			// we start from the culture's first day of the week, as the headings do
-			while (FirstDay.DayOfWeek != CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek)
-			{
-				// Counts days back to the preceding first day of the week, which equals the blanks
-				// before day 1, from 0 to 6.
-				FirstDay = FirstDay.AddDays(-1);
-				MonthDays++;
-			}
+			// The blanks before day 1, from 0 to 6, counted as the clicks count them.
+			int MonthDays = GetBlanks(day);
 
 			// The cell index is day - 1 + blanks; the column is index % 7 and the row is index /
 			// 7, each step adding one box plus a 1-pixel gap. Example: day 3 with 2 blanks gives
@@ -466,6 +454,7 @@ namespace CalendarViewer
 			// we start from the culture's first day of the week, as the headings do
 			while (FirstDay.DayOfWeek != CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek)
 			{
+				// Counts days back to the preceding first day of the week, from 0 to 6 days.
 				FirstDay = FirstDay.AddDays(-1);
 				MonthDays++;
 			}
