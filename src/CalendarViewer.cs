@@ -197,6 +197,11 @@ namespace CalendarViewer
 		{
 			Common.UnloadLibs();
 			base.Dispose(disposing);
+			if (disposing)
+			{
+				IFont.Dispose();
+				ITitle.Font.Dispose();
+			}
 		}
 
 		#region Events
@@ -385,7 +390,10 @@ namespace CalendarViewer
 
 			if (IStates != null)
 				for (int i=0; i<=IStates.GetUpperBound(0); i++)
+				{
 					GroupBox_Calendar.Controls.Remove(IStates[i]);
+					IStates[i].Dispose();
+				}
 
 			IStates = new StateCheckBoxControl[NoOfStates];
 			this.StateTitle = new StateTitle( IStates );
@@ -491,13 +499,14 @@ namespace CalendarViewer
 			ImportDialog id = new ImportDialog(ih);
 			id.BackColor = IPanelBackColor;
 			id.ShowDialog(Parent);
+			id.Dispose();
 			Cursor = Cursors.Default;
 
 			// Every imported day is marked with state 1 and that button's current colour, whatever
-			// state is selected.
+			// state is selected; with a single state, state 1 takes its default colour.
 			foreach (RegionData rd in ih.Regions)
 				foreach (DateTime d in rd.Content)
-					DataArray.Add(new DateType(d, IStates[1].BackColor, 1));
+					DataArray.Add(new DateType(d, IStates.Length > 1 ? IStates[1].BackColor : Defaults_StateColor[1], 1));
 				
 			CalendarImportEventArgs ea = new CalendarImportEventArgs();
 			// Import is raised only when something was imported. With no data the args are not
@@ -874,7 +883,7 @@ namespace CalendarViewer
 		/// </summary>
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs pevent)
 		{
-			Rectangle r = pevent.ClipRectangle;
+			Rectangle r = ClientRectangle;
 			bool Pressed = false;
 			pevent.Graphics.FillRectangle(SystemBrushes.Control, r);
 
@@ -884,7 +893,7 @@ namespace CalendarViewer
 			{
 				r.X -= 1;
 				r.Y -= 1;
-				pevent.Graphics.DrawRectangle(new Pen(SystemColors.ControlText), r);
+				pevent.Graphics.DrawRectangle(SystemPens.ControlText, r);
 
 				if (Control.MouseButtons == System.Windows.Forms.MouseButtons.Left)
 				{
@@ -945,13 +954,13 @@ namespace CalendarViewer
 								 new Point(x + 3 * multiplier,y + 3),
 								 new Point(x + 3 * multiplier,y + 3)};
 
-			pevent.Graphics.DrawLines(new Pen(SystemColors.ControlText), Arrow);
+			pevent.Graphics.DrawLines(SystemPens.ControlText, Arrow);
 			// While pressed, the 3D border is left out so the button looks pushed in.
 			if (!Pressed)
 			{
-				pevent.Graphics.DrawLines(new Pen(SystemColors.ControlLightLight), tl);
-				pevent.Graphics.DrawLines(new Pen(SystemColors.ControlDarkDark), br);
-				pevent.Graphics.DrawLines(new Pen(SystemColors.ControlDark), br2);
+				pevent.Graphics.DrawLines(SystemPens.ControlLightLight, tl);
+				pevent.Graphics.DrawLines(SystemPens.ControlDarkDark, br);
+				pevent.Graphics.DrawLines(SystemPens.ControlDark, br2);
 			}
 			if (Icon != null)
 			{
@@ -1003,6 +1012,7 @@ namespace CalendarViewer
 				BackgndBrush = new SolidBrush(SystemColors.Window);
 
 			e.Graphics.FillRectangle (BackgndBrush, r);
+			BackgndBrush.Dispose();
 		}
 	}
 
@@ -1022,8 +1032,10 @@ namespace CalendarViewer
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			Rectangle r = ClientRectangle; 
-			e.Graphics.FillRectangle (new SolidBrush (BackColor),r);
-			e.Graphics.DrawRectangle(new Pen(IFrameColor,2), r);
+			using (SolidBrush BackBrush = new SolidBrush (BackColor))
+				e.Graphics.FillRectangle (BackBrush,r);
+			using (Pen FramePen = new Pen(IFrameColor,2))
+				e.Graphics.DrawRectangle(FramePen, r);
 
 			if(IIcon != null)
 				e.Graphics.DrawIcon(IIcon, IIconLocation.X, IIconLocation.Y);

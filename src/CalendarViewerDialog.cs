@@ -35,11 +35,13 @@ namespace CalendarViewer
         }
 
         /// <summary>
-        /// Closing only hides the dialog, so the same instance and its calendar state can be shown
-        /// again.
+        /// Closing by the user only hides the dialog, so the same instance and its calendar state
+        /// can be shown again; an application exit or shutdown closes it.
         /// </summary>
-        protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
+        protected override void OnFormClosing(System.Windows.Forms.FormClosingEventArgs e)
         {
+            if (e.CloseReason != System.Windows.Forms.CloseReason.UserClosing)
+                return;
             e.Cancel = true;
             this.Hide();
         }

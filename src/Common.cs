@@ -193,8 +193,7 @@ namespace CalendarViewer
 		{
 			double Hue = Color.GetHue()/360;
 			double Sat = Color.GetSaturation();
-			// A tiny non-zero saturation keeps HSLtoRGB out of its S == 0 branch, which would
-			// always return white.
+			// A tiny non-zero saturation gives a grey of the colour's lightness.
 			Sat = 0.001;		// Set this really close to zero to show greyscale
 			double Lum = Color.GetBrightness();
 
@@ -219,11 +218,10 @@ namespace CalendarViewer
 			}
 			else
 			{
-				// With zero saturation this returns white whatever L is, not a grey of lightness
-				// L.
+				// With zero saturation this returns the grey of lightness L.
 				if( S == 0 ) 
 				{
-					R = G = B = 255; 
+					R = G = B = (int) (L*255); 
 				}
 				else 
 				{

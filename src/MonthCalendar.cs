@@ -187,6 +187,7 @@ namespace CalendarViewer
 			//construct new datetype that represents new state of date
 			while (Start <= End)
 			{
+				ArrayContains = false;
 				//check if we are already in the list of dates
 				foreach (DateType dt in SelectedDates)
 				{
@@ -213,7 +214,12 @@ namespace CalendarViewer
 				}
 
 				if ( EventArgs.State != 0 )
+				{
 					DatesToAdd.Add(new DateType(Start, EventArgs.Color, EventArgs.State));
+					// A day without a mark that gets a state changes too.
+					if ( !ArrayContains )
+						ModeSwitched = true;
+				}
 
 				//do the next day
 				Start = Start.AddDays(1);
@@ -260,12 +266,15 @@ namespace CalendarViewer
 			Graphics g = Graphics.FromHwnd(Handle);
 			PaintEventArgs PE = new PaintEventArgs(g, new Rectangle(0,0, Width, Height));
 			OnPaint(PE);
+			g.Dispose();
 		}
 
 		protected override void OnDateChanged(DateRangeEventArgs drevent)
 		{
+			base.OnDateChanged(drevent);
 			PaintEventArgs PE = new PaintEventArgs(Graphics.FromHwnd(Handle), new Rectangle(0,0, Width, Height));
 			OnPaint(PE);
+			PE.Graphics.Dispose();
 		}
 
 		/// <summary>
@@ -418,8 +427,8 @@ namespace CalendarViewer
 				//check if it's in the array
 				foreach( DateType dts in SelectedDates)
 				{
-					// Matches by full date, whatever the year-less mode.
-					if ( dts.Date.Year == dt.Year &&
+					// Matches by full date, or by month and day alone in year-less mode.
+					if ( (IModeYearLess || dts.Date.Year == dt.Year) &&
 						dts.Date.Month == dt.Month &&
 						dts.Date.Day == dt.Day)
 					{
@@ -462,6 +471,7 @@ namespace CalendarViewer
 
 		protected override void OnKeyUp(System.Windows.Forms.KeyEventArgs e)
 		{
+			base.OnKeyUp(e);
 			switch ( e.KeyCode )
 			{
 				case System.Windows.Forms.Keys.Space:
@@ -486,6 +496,7 @@ namespace CalendarViewer
 			SolidBrush b = new SolidBrush( this.TitleBackColor );
 			int months = 0;
 			Pen p = new Pen( this.TitleBackColor );
+			Font BoldFont = new Font(this.Font, FontStyle.Bold);
 			Rectangle Rect;
 
 			StringFormat format = new System.Drawing.StringFormat();
@@ -523,7 +534,9 @@ namespace CalendarViewer
 						}
 							
 						
-						e.Graphics.DrawString(date.Date.Day.ToString(), new Font(this.Font, FontStyle.Bold), new SolidBrush(SystemColors.ControlText), Rect, format);
+						e.Graphics.DrawString(date.Date.Day.ToString(), BoldFont, SystemBrushes.ControlText, Rect, format);
+						NewColor.Dispose();
+						Hatchbrush.Dispose();
 					}
 				}
 				catch (Exception err) 
@@ -536,6 +549,7 @@ namespace CalendarViewer
 			//release objects
 			b.Dispose();
 			p.Dispose();
+			BoldFont.Dispose();
 			format.Dispose();
 			
 			IPainting = false;
@@ -553,6 +567,7 @@ namespace CalendarViewer
 			{
 				PaintEventArgs e = new PaintEventArgs( Graphics.FromHwnd(Handle), new Rectangle(0,0, Width, Height));
 				OnPaint(e);
+				e.Graphics.Dispose();
 				e.Dispose();
 			}
 		}

@@ -179,13 +179,14 @@ namespace CalendarViewer
 						{
 							// Every matching entry fills the box, so the last match in the list is
 							// the colour that shows.
-							e.Graphics.FillRectangle(new SolidBrush(dType.Color), rec);
+							using (SolidBrush DayBrush = new SolidBrush(dType.Color))
+								e.Graphics.FillRectangle(DayBrush, rec);
 							e.Graphics.DrawRectangle(MonthPen, rec);
 						}
 					}
 				}
 				// The number is drawn after the fills so it stays on top.
-				e.Graphics.DrawString(cnt.ToString(), IFont, new SolidBrush(SystemColors.ControlText), rec, stringFormat);
+				e.Graphics.DrawString(cnt.ToString(), IFont, SystemBrushes.ControlText, rec, stringFormat);
 				// if clicked on appropriate day
 				if(Focused == true && IDate.Day == cnt)
 				{
@@ -308,6 +309,8 @@ namespace CalendarViewer
 		{
 			// pen for drawing (vertical and horizontal) lines
 			Pen MonthPen = new Pen(SystemColors.ControlText);
+			Font BoldFont = new Font(Font, FontStyle.Bold);
+			Font RegularFont = new Font(Font, FontStyle.Regular);
 
 			// array for checked values (week numbers off range marked as (true))
 			ArrayList CheckedWeekNumber = new ArrayList();
@@ -323,11 +326,11 @@ namespace CalendarViewer
 			// add month and year to title
             if (IModeYearLess == true)
             {
-                e.Graphics.DrawString(IDate.Date.ToString("MMMM", ci), new Font(Font, FontStyle.Bold), new SolidBrush(SystemColors.ActiveCaptionText), rec, stringFormat);
+                e.Graphics.DrawString(IDate.Date.ToString("MMMM", ci), BoldFont, SystemBrushes.ActiveCaptionText, rec, stringFormat);
             }
             else
             {
-                e.Graphics.DrawString(IDate.Date.ToString("MMMM yyyy", ci), new Font(Font, FontStyle.Bold), new SolidBrush(SystemColors.ActiveCaptionText), rec, stringFormat);
+                e.Graphics.DrawString(IDate.Date.ToString("MMMM yyyy", ci), BoldFont, SystemBrushes.ActiveCaptionText, rec, stringFormat);
             }
 
             // draw ending line for week numbers
@@ -344,7 +347,7 @@ namespace CalendarViewer
                 // Columns are 19 pixels plus a 1-pixel gap after the 21-pixel margin, so column 2
                 // starts at 2*19 + 21 + 1 + 2 = 62. Headings follow the culture's first day of
                 // week.
-                e.Graphics.DrawString(dt.GetShortestDayName((DayOfWeek) day), new Font(Font, FontStyle.Regular), MonthBrush, rec, stringFormat);
+                e.Graphics.DrawString(dt.GetShortestDayName((DayOfWeek) day), RegularFont, MonthBrush, rec, stringFormat);
 				dist++;
 			}
 
@@ -367,10 +370,13 @@ namespace CalendarViewer
 					// MonthPanel's top offset of 47.
 					rec.X = 0;
 					CheckedWeekNumber.Add(rec.Y);
-					e.Graphics.DrawString(GetWeekNumber(day).ToString(), new Font(Font, FontStyle.Regular), MonthBrush, rec, stringFormat);
+					e.Graphics.DrawString(GetWeekNumber(day).ToString(), RegularFont, MonthBrush, rec, stringFormat);
 				}
 			}
 
+			MonthPen.Dispose();
+			BoldFont.Dispose();
+			RegularFont.Dispose();
 			base.OnPaint(e);
 		}
 
@@ -390,6 +396,7 @@ namespace CalendarViewer
 			}
 
 			e.Graphics.FillRectangle(ControlBackground, r);
+			ControlBackground.Dispose();
 		}
 
 

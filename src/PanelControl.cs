@@ -24,6 +24,8 @@ namespace CalendarViewer
 
 			e.Graphics.FillRectangle(ControlBackground, r);
 			e.Graphics.DrawRectangle(ControlBorder, r);
+			ControlBackground.Dispose();
+			ControlBorder.Dispose();
 		}
 
 		public Color FrameColor

@@ -34,11 +34,12 @@ namespace CalendarViewer
 		}
 
 		/// <summary>
-		/// The base OnClick is not called, so only subscribers of this class's own Click event are
-		/// notified.
+		/// The base OnClick checks or unchecks the box first, then subscribers of this class's own
+		/// Click event are notified.
 		/// </summary>
 		protected override void OnClick(EventArgs e)
 		{
+			base.OnClick(e);
 			if (Click != null)
 				Click(this, new EventArgs());
 		}
@@ -68,30 +69,32 @@ namespace CalendarViewer
 							new Point(ClientRect.X + ClientRect.Width - 1,ClientRect.Y + ClientRect.Height - 1 ),
 							new Point(ClientRect.X + ClientRect.Width - 1,ClientRect.Y),
 							new Point(ClientRect.X + ClientRect.Width - 1,ClientRect.Y + ClientRect.Height - 1)};
+			Pen FramePen = new Pen(IFrameColor);
 			// Fill the background
 			if (Parent != null)
-				e.Graphics.FillRectangle(new SolidBrush(Parent.BackColor), ClientRect);
+				using (SolidBrush ParentBrush = new SolidBrush(Parent.BackColor))
+					e.Graphics.FillRectangle(ParentBrush, ClientRect);
 			// Flat style always uses the frame colour; other styles use it only when checked, and
 			// system colours otherwise.
 			if (FlatStyle == System.Windows.Forms.FlatStyle.Flat)
 			{
 				// Standart Style (3D frame)
-				e.Graphics.DrawLines(new Pen(IFrameColor), dark);
-				e.Graphics.DrawLines(new Pen(IFrameColor), light);
+				e.Graphics.DrawLines(FramePen, dark);
+				e.Graphics.DrawLines(FramePen, light);
 			}
 			else
 			{
 				if (Checked)
 				{
 					// Flat Style (1 pixel frame)
-					e.Graphics.DrawLines(new Pen(IFrameColor), dark);
-					e.Graphics.DrawLines(new Pen(IFrameColor), light);
+					e.Graphics.DrawLines(FramePen, dark);
+					e.Graphics.DrawLines(FramePen, light);
 				}
 				else
 				{
 					// Flat Style (1 pixel frame)
-					e.Graphics.DrawLines(new Pen(SystemColors.ControlLightLight), dark);
-					e.Graphics.DrawLines(new Pen(SystemColors.ActiveBorder), light);
+					e.Graphics.DrawLines(SystemPens.ControlLightLight, dark);
+					e.Graphics.DrawLines(SystemPens.ActiveBorder, light);
 				}
 			}
 			if (Focused)
@@ -102,18 +105,22 @@ namespace CalendarViewer
 				ControlPaint.DrawFocusRectangle(e.Graphics, ClientRect);
 			}
 			// Painted after the frame and focus rectangle so the box always covers them.
-			e.Graphics.FillRectangle(new SolidBrush(BackColor), r);
+			using (SolidBrush BoxBrush = new SolidBrush(BackColor))
+				e.Graphics.FillRectangle(BoxBrush, r);
 			if (Checked)
 			{
 				// draw rectangle
-				e.Graphics.DrawRectangle(new Pen(IFrameColor), r);
+				e.Graphics.DrawRectangle(FramePen, r);
 			}
 			StringFormat format = new StringFormat(StringFormatFlags.LineLimit);
 			format.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.Show;
 			// The text starts 2 pixels right of the box at a fixed top of 5, whatever the control
 			// height.
-			e.Graphics.DrawString(Text, Font,
-				new SolidBrush(ForeColor), r.X + r.Width + 2, 5, format);
+			using (SolidBrush TextBrush = new SolidBrush(ForeColor))
+				e.Graphics.DrawString(Text, Font,
+					TextBrush, r.X + r.Width + 2, 5, format);
+			format.Dispose();
+			FramePen.Dispose();
 		}
 
 		/// <summary>

@@ -80,6 +80,7 @@ namespace CalendarViewer
 
 
 		// entry point
+		[STAThread]
 		static void Main()
 		{
 			// Runs the demo form as the main window; the message loop ends when it closes.

@@ -13,9 +13,12 @@ namespace CalendarViewer
             if (Lines.GetUpperBound(0) < 2) return;
             System.Drawing.StringFormat sf = new System.Drawing.StringFormat();
             sf.Alignment = System.Drawing.StringAlignment.Center;
-            e.Graphics.DrawString(Lines[0], this.Font, new System.Drawing.SolidBrush(this.ForeColor), 43f, 5f, sf);
-            e.Graphics.DrawString(Lines[1], this.Font, new System.Drawing.SolidBrush(this.ForeColor), 43f, 20f, sf);
-            e.Graphics.DrawString(Lines[2], this.Font, new System.Drawing.SolidBrush(this.ForeColor), 43f, 37f, sf);
+            System.Drawing.SolidBrush TextBrush = new System.Drawing.SolidBrush(this.ForeColor);
+            e.Graphics.DrawString(Lines[0], this.Font, TextBrush, 43f, 5f, sf);
+            e.Graphics.DrawString(Lines[1], this.Font, TextBrush, 43f, 20f, sf);
+            e.Graphics.DrawString(Lines[2], this.Font, TextBrush, 43f, 37f, sf);
+            TextBrush.Dispose();
+            sf.Dispose();
         }
     }
 }

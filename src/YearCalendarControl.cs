@@ -154,6 +154,7 @@ namespace CalendarViewer
 
             while (StartDate <= EndDate)
             {
+                DateFound = false;
                 foreach (DateType item in SelectedDates)
                 {
                     // In year-less mode a mark matches on month and day alone, so 3 March of any
@@ -173,10 +174,12 @@ namespace CalendarViewer
                 }
 
                 // State 0 means unmarked: matches are removed and nothing is inserted, which
-                // clears the day.
+                // clears the day. An unmarked day that gets a state changes too.
                 if (Args.State != 0)
                 {
                     InsertList.Add(new DateType(StartDate, Args.Color, Args.State));
+                    if (!DateFound)
+                        StateChanged = true;
                 }
 
                 IDate = StartDate;
@@ -230,6 +233,7 @@ namespace CalendarViewer
             }
 
             e.Graphics.FillRectangle(ParentColor, rect);
+            ParentColor.Dispose();
         }
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)

@@ -21,6 +21,13 @@ namespace CalendarViewer.Tests
 				Dialog.Show();
 				Assert.True(Dialog.Visible);
 				Assert.Single(Dialog.CalendarViewerControl.SelectedDates);
+
+				// An application exit closes it.
+				System.ComponentModel.CancelEventArgs Exit = new System.ComponentModel.CancelEventArgs();
+				Application.Exit(Exit);
+				Application.DoEvents();
+				Assert.False(Exit.Cancel);
+				Assert.True(Dialog.IsDisposed);
 			}
 		}
 
@@ -29,7 +36,7 @@ namespace CalendarViewer.Tests
 		{
 			Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), Common.HSLtoRGB(0, 1, 0.5).ToArgb());
 			Assert.Equal(Color.Black.ToArgb(), Common.HSLtoRGB(0.3, 1, 0).ToArgb());
-			Assert.Equal(Color.White.ToArgb(), Common.HSLtoRGB(0.3, 0, 0.2).ToArgb());
+			Assert.Equal(Color.FromArgb(51, 51, 51).ToArgb(), Common.HSLtoRGB(0.3, 0, 0.2).ToArgb());
 			Assert.Equal(Color.FromArgb(255, 153, 153).ToArgb(), Common.GetBrightColor(Color.FromArgb(255, 0, 0)).ToArgb());
 			Assert.Equal(Color.FromArgb(105, 113, 107), Common.GetGrayedOutColor(Color.Black));
 			Assert.Equal(Color.FromArgb(232, 240, 234), Common.GetGrayedOutColor(Color.FromArgb(255, 255, 255)));

@@ -71,8 +71,11 @@ namespace CalendarViewer.Tests
 				using (Ui.Show(Viewer))
 				{
 					Viewer.ModeYearLess = true;
+					// With a single state the import still marks its days with state 1.
+					Viewer.NoOfStates = 1;
 					Ui.Import(Viewer, false, "Here");
-					Assert.Equal(new DateTime(Year, 4, 1), Viewer.SelectedDates.Cast<DateType>().Single().Date);
+					DateType Imported = Viewer.SelectedDates.Cast<DateType>().Single();
+					Assert.Equal(new object[] { new DateTime(Year, 4, 1), 1 }, new object[] { Imported.Date, Imported.State });
 				}
 			}
 		}

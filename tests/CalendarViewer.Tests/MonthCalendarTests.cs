@@ -51,6 +51,16 @@ namespace CalendarViewer.Tests
 					Calendar.DrawToBitmap(Shot, new Rectangle(Point.Empty, Calendar.Size));
 					Assert.Equal(Color.Red.ToArgb(), Shot.GetPixel(Box.X + 2, Box.Y + 2).ToArgb());
 				}
+
+				// Space over a range beside a day that has the state marks the other days too.
+				int Changed = 0;
+				Calendar.DateChanged += (s, e) => Changed++;
+				Calendar.MaxSelectionCount = 3;
+				Calendar.SelectionRange = new SelectionRange(Other.AddDays(-2), Other);
+				Assert.True(Changed > 0);
+				State = 1;
+				Ui.Call(Calendar, "OnKeyUp", new KeyEventArgs(Keys.Space));
+				Assert.Equal(3, Calendar.SelectedDates.Count);
 			}
 		}
 
@@ -62,6 +72,9 @@ namespace CalendarViewer.Tests
 			Calendar.AddDate(new DateTime(2001, 3, 10), Color.Blue, 2);
 			Calendar.AddDate(new DateTime(2026, 3, 10), Color.Green, 3);
 			Assert.Equal(2026, Calendar.SelectedDates.Cast<DateType>().Single().Date.Year);
+			Calendar.SetDate(new DateTime(2027, 3, 10));
+			Ui.Call(Calendar, "OnKeyUp", new KeyEventArgs(Keys.Delete));
+			Assert.Empty(Calendar.SelectedDates);
 		}
 	}
 }

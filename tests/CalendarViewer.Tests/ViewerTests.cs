@@ -27,6 +27,11 @@ namespace CalendarViewer.Tests
 					Ui.Find<StateCheckBoxControl>(Viewer).Select(s => s.Checked));
 				Assert.True(Ui.Find<YearCalendarControl>(Viewer).Single().Focused);
 			}
+
+			// A state button alone checks itself when clicked.
+			StateCheckBoxControl Alone = new StateCheckBoxControl();
+			Ui.Call(Alone, "OnClick", EventArgs.Empty);
+			Assert.True(Alone.Checked);
 		}
 
 		[Fact]
@@ -59,6 +64,12 @@ namespace CalendarViewer.Tests
 				Cancel = false;
 				Ui.ClickDay(March, Day);
 				Assert.Empty(Viewer.SelectedDates);
+
+				// A range beside a day that has the state marks the other days too.
+				Ui.ClickState(Viewer, 1);
+				Ui.ClickDay(March, Day);
+				Ui.Call(Ui.Find<YearCalendarControl>(Viewer).Single(), "OnDateSelected", March, new DateRangeEventArgs(Day.AddDays(-2), Day));
+				Assert.Equal(3, Viewer.SelectedDates.Count);
 			}
 		}
 
