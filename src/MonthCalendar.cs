@@ -229,9 +229,8 @@ namespace CalendarViewer
 			// state.
 			if ( calendarChangeHandler != null )
 			{
-				// && binds tighter than ||, so this reads as a switched state, or a new day that
-				// gets a non-zero state.
-				if ( ModeSwitched || !ArrayContains && EventArgs.State != 0 )
+				// A switched state, which includes a day without a mark that gets a non-zero state.
+				if ( ModeSwitched )
 				{
 					CalendarChangeEventArgs EA = new CalendarChangeEventArgs ();
 					calendarChangeHandler(this, EA);

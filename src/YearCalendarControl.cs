@@ -190,7 +190,7 @@ namespace CalendarViewer
             {
                 // Nothing changes if no subscriber handles CalendarChange, and setting a day to
                 // its current state raises no event.
-                if (StateChanged || (!DateFound && Args.State != 0))
+                if (StateChanged)
                 {
                     CalendarChangeEventArgs Arg = new CalendarChangeEventArgs();
                     CalendarChange(this, Arg);
