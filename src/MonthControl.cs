@@ -31,15 +31,15 @@ namespace CalendarViewer
 		private System.DateTime IDate = DateTime.Now;
 		private bool IModeYearLess = false;
 		private Font IFont = new Font("Microsoft Sans Serif", 8, FontStyle.Regular);
-		private Color ITitleBackColor = System.Drawing.Color.FromArgb(127, 157, 185);
+		private Color ITitleBackColor = Common.FrameColor;
 
 		// private variables
 		private bool HandleSelectedDatesInternally = false;
 		private MonthPanelControl MonthPanel = new MonthPanelControl();
 		private StringFormat stringFormat = new StringFormat();
 		private Rectangle rec;
-		private SolidBrush MonthBrush = new SolidBrush(System.Drawing.Color.FromArgb(127, 157, 185));
-		private Pen MonthPen = new Pen(System.Drawing.Color.FromArgb(127, 157, 185));
+		private SolidBrush MonthBrush = new SolidBrush(Common.FrameColor);
+		private Pen MonthPen = new Pen(Common.FrameColor);
 
 		/// <summary>
 		/// Hit boxes for 40 cells in grid order, without the month's leading blanks; a month needs
@@ -308,12 +308,12 @@ namespace CalendarViewer
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			// pen for drawing (vertical and horizontal) lines
-			Pen MonthPen = new Pen(SystemColors.ControlText);
+			Pen LinePen = new Pen(SystemColors.ControlText);
 			Font BoldFont = new Font(Font, FontStyle.Bold);
 			Font RegularFont = new Font(Font, FontStyle.Regular);
 
-			// array for checked values (week numbers off range marked as (true))
-			ArrayList CheckedWeekNumber = new ArrayList();
+			// tops of the rows that already show a week number
+			ArrayList NumberedRows = new ArrayList();
             CultureInfo ci = CultureInfo.CurrentCulture;
             // variable with distances from first value to left edge
 			int dist = 0;
@@ -334,12 +334,12 @@ namespace CalendarViewer
             }
 
             // draw ending line for week numbers
-			e.Graphics.DrawLine(MonthPen, new Point(20, 50), new Point(20, 117));
+			e.Graphics.DrawLine(LinePen, new Point(20, 50), new Point(20, 117));
 			// horizontal line under current month title 
-			e.Graphics.DrawLine(MonthPen, new Point(24, 45), new Point(157, 45));
+			e.Graphics.DrawLine(LinePen, new Point(24, 45), new Point(157, 45));
 
 			// days of week
-            foreach (object day in GetWeekDays())
+            foreach (DayOfWeek day in GetWeekDays())
 			{
 				// metod to determinate first column
 				rec = new Rectangle(dist * BoxWidth + LeftMargin + 1 + dist, 30, BoxWidth + 1, BoxHeight);
@@ -347,7 +347,7 @@ namespace CalendarViewer
                 // Columns are 19 pixels plus a 1-pixel gap after the 21-pixel margin, so column 2
                 // starts at 2*19 + 21 + 1 + 2 = 62. Headings follow the culture's first day of
                 // week.
-                e.Graphics.DrawString(dt.GetShortestDayName((DayOfWeek) day), RegularFont, MonthBrush, rec, stringFormat);
+                e.Graphics.DrawString(dt.GetShortestDayName(day), RegularFont, MonthBrush, rec, stringFormat);
 				dist++;
 			}
 
@@ -364,17 +364,17 @@ namespace CalendarViewer
 				rec.Y += MonthPanel.Top;
 
 				// this value can't be repeted
-				if (!CheckedWeekNumber.Contains(rec.Y))
+				if (!NumberedRows.Contains(rec.Y))
 				{
 					// X 0 places the number in the left margin column; Y already includes
 					// MonthPanel's top offset of 47.
 					rec.X = 0;
-					CheckedWeekNumber.Add(rec.Y);
+					NumberedRows.Add(rec.Y);
 					e.Graphics.DrawString(GetWeekNumber(day).ToString(), RegularFont, MonthBrush, rec, stringFormat);
 				}
 			}
 
-			MonthPen.Dispose();
+			LinePen.Dispose();
 			BoldFont.Dispose();
 			RegularFont.Dispose();
 			base.OnPaint(e);
@@ -406,13 +406,13 @@ namespace CalendarViewer
 		public Rectangle GetRect(DateTime day)
 		{
 			// The blanks before day 1, from 0 to 6, counted as the clicks count them.
-			int MonthDays = GetBlanks(day);
+			int Blanks = GetBlanks(day);
 
 			// The cell index is day - 1 + blanks; the column is index % 7 and the row is index /
 			// 7, each step adding one box plus a 1-pixel gap. Example: day 3 with 2 blanks gives
 			// index 4, so x = 4*19 + 1 + 4 = 81 and y = 0.
-			int x = ((day.Day - 1 + MonthDays) % 7) * BoxWidth + 1 + (day.Day - 1  + MonthDays) % 7;
-			int y = ((day.Day - 1 + MonthDays) / 7) * BoxHeight + (day.Day - 1  + MonthDays) / 7;
+			int x = ((day.Day - 1 + Blanks) % 7) * BoxWidth + 1 + (day.Day - 1  + Blanks) % 7;
+			int y = ((day.Day - 1 + Blanks) / 7) * BoxHeight + (day.Day - 1  + Blanks) / 7;
 
 			return new Rectangle(x, y, BoxWidth, BoxHeight);
 		}
@@ -453,7 +453,7 @@ namespace CalendarViewer
 		public int GetBlanks(DateTime day)
 		{
 			// blanks
-			int MonthDays = 0;
+			int Blanks = 0;
 
 			// first day in month
 			DateTime FirstDay = new DateTime(day.Year, day.Month, 1);
@@ -463,10 +463,10 @@ namespace CalendarViewer
 			{
 				// Counts days back to the preceding first day of the week, from 0 to 6 days.
 				FirstDay = FirstDay.AddDays(-1);
-				MonthDays++;
+				Blanks++;
 			}
 
-			return MonthDays;
+			return Blanks;
 		}
 
 		// get week number of the year

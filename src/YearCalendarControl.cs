@@ -60,7 +60,7 @@ namespace CalendarViewer
             IYear = DateTime.Now.Year;
             IDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
 
-            ITitleBackColor = Color.FromArgb(127, 157, 185);
+            ITitleBackColor = Common.FrameColor;
 
             Previous = new ArrowButton();
             Next = new ArrowButton();
