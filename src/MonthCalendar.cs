@@ -162,17 +162,17 @@ namespace CalendarViewer
 
 		protected override void OnDateSelected(DateRangeEventArgs e)
 		{
-			bool ModeSwitched = false;
+			bool StateChanged = false;
 			bool ArrayContains = false;
 			// Handlers fill State and Color here; State 0 means remove the mark without adding a
 			// new one.
-			DateSelectedEventArgs EventArgs = new DateSelectedEventArgs();
+			DateSelectedEventArgs Args = new DateSelectedEventArgs();
 
 			// Raise the DateSelected event.
 			base.OnDateSelected (e);
 
 			if ( dateSelectedHandler != null )
-				dateSelectedHandler(this, EventArgs);
+				dateSelectedHandler(this, Args);
 
 			int months = 0;
 			// Selections raised while painting only notify listeners and leave the list alone.
@@ -207,18 +207,18 @@ namespace CalendarViewer
 						ArrayContains = true;
 
 						//check if state changed
-						if (dt.State != EventArgs.State )
-							ModeSwitched = true;
+						if (dt.State != Args.State )
+							StateChanged = true;
 					}
 
 				}
 
-				if ( EventArgs.State != 0 )
+				if ( Args.State != 0 )
 				{
-					DatesToAdd.Add(new DateType(Start, EventArgs.Color, EventArgs.State));
+					DatesToAdd.Add(new DateType(Start, Args.Color, Args.State));
 					// A day without a mark that gets a state changes too.
 					if ( !ArrayContains )
-						ModeSwitched = true;
+						StateChanged = true;
 				}
 
 				//do the next day
@@ -230,7 +230,7 @@ namespace CalendarViewer
 			if ( calendarChangeHandler != null )
 			{
 				// A switched state, which includes a day without a mark that gets a non-zero state.
-				if ( ModeSwitched )
+				if ( StateChanged )
 				{
 					CalendarChangeEventArgs EA = new CalendarChangeEventArgs ();
 					calendarChangeHandler(this, EA);
@@ -410,9 +410,8 @@ namespace CalendarViewer
 
 		private void ClearSelected()
 		{
-			ArrayList item = new ArrayList();
+			ArrayList DatesToRemove = new ArrayList();
 			int months=0;
-			DateTime d;
 			
 			//get the days that are selected
 			DateTime Start = SelectionStart;
@@ -433,20 +432,19 @@ namespace CalendarViewer
 					{
 
 						//get the Rectangle and invalidate it
-						d = dt;
-						Rectangle Rect = GetRect(d, ref months);
+						Rectangle Rect = GetRect(dt, ref months);
 						Rect.Width += 1;
 						Rect.Height += 1;
 						Invalidate(Rect, false);
 
 						//add it to the delete list
-						item.Add(dts);
+						DatesToRemove.Add(dts);
 							
 					}
 				}
 
 				//remove the collected dates
-				foreach (DateType dtu in item)
+				foreach (DateType dtu in DatesToRemove)
 				{
 					SelectedDates.Remove(dtu);
 				}
@@ -492,7 +490,6 @@ namespace CalendarViewer
 			base.OnPaint (e);
 
 			//paint loop
-			SolidBrush b = new SolidBrush( this.TitleBackColor );
 			int months = 0;
 			Pen p = new Pen( this.TitleBackColor );
 			Font BoldFont = new Font(this.Font, FontStyle.Bold);
@@ -546,7 +543,6 @@ namespace CalendarViewer
 			}
 
 			//release objects
-			b.Dispose();
 			p.Dispose();
 			BoldFont.Dispose();
 			format.Dispose();
