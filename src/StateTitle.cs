@@ -1,17 +1,17 @@
 namespace CalendarViewer
 {
-    /// <summary>A class that is used for the trackbar title.</summary>
+    /// <summary>Gives the titles of the viewer's state buttons by index.</summary>
     public class StateTitle
     {
-        private StateCheckBoxControl[] ObjRef;
+        private StateCheckBoxControl[] StateControls;
 
         /// <summary>An internal constructor called by the viewer control used to initialize.</summary>
-        internal StateTitle(StateCheckBoxControl[] obj)
+        internal StateTitle(StateCheckBoxControl[] StateControls)
         {
-            ObjRef = obj;
+            this.StateControls = StateControls;
         }
 
-        /// <summary>Sets or gets the title for the associated trackbar.</summary>
+        /// <summary>Sets or gets the title of the state button at the index.</summary>
         public string this[int index]
         {
             // An index outside the array returns null instead of throwing.
@@ -19,9 +19,9 @@ namespace CalendarViewer
             {
                 string Result = null;
 
-                if (index >= this.ObjRef.GetLowerBound(0) && index <= this.ObjRef.GetUpperBound(0))
+                if (index >= this.StateControls.GetLowerBound(0) && index <= this.StateControls.GetUpperBound(0))
                 {
-                    Result = this.ObjRef[index].Text;
+                    Result = this.StateControls[index].Text;
                 }
                 return Result;
             }
@@ -29,9 +29,9 @@ namespace CalendarViewer
             set
             {
                 // An index outside the array is ignored.
-                if (index >= this.ObjRef.GetLowerBound(0) && index <= this.ObjRef.GetUpperBound(0))
+                if (index >= this.StateControls.GetLowerBound(0) && index <= this.StateControls.GetUpperBound(0))
                 {
-                    this.ObjRef[index].Text = value;
+                    this.StateControls[index].Text = value;
                 }
             }
         }
