@@ -88,10 +88,8 @@ namespace CalendarViewer
 
 		public static DialogResult YesNoMessage( string Message, MessageBoxDefaultButton MessageBoxDefaultButton )
 		{
-			MessageBoxButtons MessageBoxButtons = MessageBoxButtons.YesNo;
-      
 			// Displays the MessageBox.
-			return ( MessageBox.Show(Message, "Calendar Viewer", MessageBoxButtons, MessageBoxIcon.Question, MessageBoxDefaultButton  ) );
+			return ( MessageBox.Show(Message, "Calendar Viewer", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton  ) );
 		}
 
 		public static bool IsRunningOnMono()
@@ -192,9 +190,8 @@ namespace CalendarViewer
 		public static System.Drawing.Color GetGrayedOutColor2(System.Drawing.Color Color)
 		{
 			double Hue = Color.GetHue()/360;
-			double Sat = Color.GetSaturation();
 			// A tiny non-zero saturation gives a grey of the colour's lightness.
-			Sat = 0.001;		// Set this really close to zero to show greyscale
+			double Sat = 0.001;		// Set this really close to zero to show greyscale
 			double Lum = Color.GetBrightness();
 
 			return HSLtoRGB(Hue, Sat, Lum); 
@@ -225,14 +222,14 @@ namespace CalendarViewer
 				}
 				else 
 				{
-					double temp2, fSixty;
+					double temp2, temp1;
 
 					if( L <= 0.5 ) 
 						temp2 =  L * ( 1.0 + S);
 					else    
 						temp2 = L + S - ( L * S );
 
-					fSixty = 2 * L - temp2; 
+					temp1 = 2 * L - temp2; 
 
 					// Hue offsets of +1/3, 0, -1/3 produce the red, green and blue channels.
 					double[] temp3 = {H + ( 1.0/3.0 ), H, H - ( 1.0/3.0 )};
@@ -246,13 +243,13 @@ namespace CalendarViewer
 							temp3[i] -= 1.0;
 
 						if( 6.0 * temp3[i] < 1 ) 
-							color[i] = fSixty + ( temp2 - fSixty ) * temp3[i] * 6.0;
+							color[i] = temp1 + ( temp2 - temp1 ) * temp3[i] * 6.0;
 						else if( 2.0 * temp3[i] < 1 ) 
 							color[i] = temp2;
 						else if( 3.0 * temp3[i] < 2.0 )
-							color[i] = ( fSixty + ( temp2 - fSixty ) * ( ( 2.0/3.0 ) - temp3[i] ) * 6.0);
+							color[i] = ( temp1 + ( temp2 - temp1 ) * ( ( 2.0/3.0 ) - temp3[i] ) * 6.0);
 						else 
-							color[i] = fSixty;
+							color[i] = temp1;
 					}
 
 					R = (int) (color[0]*255);
