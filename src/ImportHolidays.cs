@@ -20,19 +20,19 @@ namespace CalendarViewer
 		/// boolean variable (true or false),
 		/// false by default
 		/// </summary>
-		private bool IModeYearLess = false;
+		private bool IFilterByYear = false;
 		/// <summary>
 		/// Variable to store Year info
 		/// </summary>
 		private int IYear;
 		/// <summary>
-		/// Variable to store regular expressions type Regex
+		/// Matches a region header such as "[Germany] 12"
 		/// </summary>
-		private Regex re = new Regex(@"\[(.+)\]\ (\d+)");
+		private Regex IRegionPattern = new Regex(@"\[(.+)\]\ (\d+)");
 		/// <summary>
-		/// Variable to store regular expressions type Regex
+		/// Matches a holiday line such as "New Year's Day,2024/01/01"
 		/// </summary>
-		private Regex rs = new Regex(@"([^\,]+)\,([^\,]+)\,?");
+		private Regex IHolidayPattern = new Regex(@"([^\,]+)\,([^\,]+)\,?");
 		/// <summary>
 		/// Array list of type object
 		/// </summary>
@@ -46,7 +46,7 @@ namespace CalendarViewer
 		{
 			// Produce an arraylist, that filled from file
 			// and sorted by REGIONS
-			IModeYearLess = true;
+			IFilterByYear = true;
 			IYear = Year;
 			ReadFromFile();
 		}
@@ -86,7 +86,7 @@ namespace CalendarViewer
 						// A [Region]
 						// or
 						// holiday, 1995-01-01
-						m = re.Match(Line); // Check Region !!!
+						m = IRegionPattern.Match(Line); // Check Region !!!
 						// A header line can also match the date pattern below, but then CurrReg is
 						// the new region and its text is seldom a valid date.
 						if (m.Success)
@@ -95,7 +95,7 @@ namespace CalendarViewer
 							CurrReg = new RegionData(m.Groups[1].ToString());
 							Regions.Add(CurrReg);
 						}
-						m = rs.Match(Line);
+						m = IHolidayPattern.Match(Line);
 						try
 						{
 							// A date that fails to parse throws here and only that line is
@@ -104,7 +104,7 @@ namespace CalendarViewer
 							{
 								// Region was detected and detect holiday,date.
 								DateTime DT = Convert.ToDateTime(m.Groups[2].ToString());
-								if (IModeYearLess)
+								if (IFilterByYear)
 								{
 									if (DT.Year == IYear)
 									{
