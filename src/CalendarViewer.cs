@@ -496,10 +496,10 @@ namespace CalendarViewer
 			else
 				ih = new ImportHolidays(DateTime.Now.Year);
 
-			ImportDialog id = new ImportDialog(ih);
-			id.BackColor = IPanelBackColor;
-			id.ShowDialog(Parent);
-			id.Dispose();
+			ImportDialog Dialog = new ImportDialog(ih);
+			Dialog.BackColor = IPanelBackColor;
+			Dialog.ShowDialog(Parent);
+			Dialog.Dispose();
 			Cursor = Cursors.Default;
 
 			// Every imported day is marked with state 1 and that button's current colour, whatever
@@ -897,8 +897,6 @@ namespace CalendarViewer
 
 				if (Control.MouseButtons == System.Windows.Forms.MouseButtons.Left)
 				{
-					Rectangle r2 = r;
-					r2.Inflate(-1, -1);
 					Pressed = true;
 				}
 				r.X += 1;
