@@ -135,16 +135,16 @@ namespace CalendarViewer
 			// outside the control, so failures are skipped and the scan continues.
 			if ( XStartPos == 0)
 			{
-				for ( int d = 0;d<100;d++ )
+				for ( int x = 0;x<100;x++ )
 				{
-					for ( int m = 0; m<100;m++ )
+					for ( int y = 0; y<100;y++ )
 					{
 						try
 						{
-							if ( HitTest(d,m).HitArea == MonthCalendar.HitArea.Date || HitTest(d,m).HitArea == MonthCalendar.HitArea.PrevMonthDate)
+							if ( HitTest(x,y).HitArea == MonthCalendar.HitArea.Date || HitTest(x,y).HitArea == MonthCalendar.HitArea.PrevMonthDate)
 							{
-								XStartPos = d;
-								YStartPos = m;
+								XStartPos = x;
+								YStartPos = y;
 								return;
 							}
 						}
