@@ -307,8 +307,6 @@ namespace CalendarViewer
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			// pen for drawing (vertical and horizontal) lines
-			Pen LinePen = new Pen(SystemColors.ControlText);
 			Font BoldFont = new Font(Font, FontStyle.Bold);
 			Font RegularFont = new Font(Font, FontStyle.Regular);
 
@@ -334,9 +332,9 @@ namespace CalendarViewer
             }
 
             // draw ending line for week numbers
-			e.Graphics.DrawLine(LinePen, new Point(20, 50), new Point(20, 117));
+			e.Graphics.DrawLine(SystemPens.ControlText, new Point(20, 50), new Point(20, 117));
 			// horizontal line under current month title 
-			e.Graphics.DrawLine(LinePen, new Point(24, 45), new Point(157, 45));
+			e.Graphics.DrawLine(SystemPens.ControlText, new Point(24, 45), new Point(157, 45));
 
 			// days of week
             foreach (DayOfWeek day in GetWeekDays())
@@ -374,7 +372,6 @@ namespace CalendarViewer
 				}
 			}
 
-			LinePen.Dispose();
 			BoldFont.Dispose();
 			RegularFont.Dispose();
 			base.OnPaint(e);
